@@ -1,0 +1,31 @@
+#!/bin/bash
+# Builds the program, then runs it under Mono against an empty registry and checks what it prints.
+cd "$(dirname "$0")/.." || exit 1
+dotnet build -nologo -v quiet || exit 1
+EXE="$PWD/bin/Debug/net48/Program.exe"
+KEY='HKEY_CURRENT_USER\Software\Demo'
+HOME_DIR=$(mktemp -d)
+trap 'rm -rf "$HOME_DIR"' EXIT
+passed=0
+failed=0
+
+run() {
+    HOME="$HOME_DIR" mono "$EXE" "$@"
+}
+
+check() {
+    if [ "$2" == "$3" ]; then
+        passed=$((passed + 1))
+    else
+        failed=$((failed + 1))
+        echo "FAIL $1: expected '$3', got '$2'"
+    fi
+}
+
+run set "$KEY" '{"Name":"Ann","Count":5,"Flag":true}'
+check "set then get" "$(run get "$KEY" '{"Name":"","Count":0,"Flag":""}')" '{"Name":"Ann","Count":5,"Flag":"True"}'
+check "missing name keeps default" "$(run get "$KEY" '{"Nobody":"none"}')" '{"Nobody":"none"}'
+check "wrong argument count" "$(run get "$KEY")" 'Invalid paramaters'
+
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]
