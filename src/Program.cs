@@ -27,7 +27,14 @@ namespace WindowsRegistry
                         {
                             regValues[value.Key] = int.Parse(Registry.GetValue(path, value.Key, returnValue).ToString());
                         }
-                        else
+                        // Binary values come back as byte arrays, kept as Base64 text; multi-string
+                        // values come back as string arrays, kept as JSON arrays.
+                        else if(returnValue is Array)
+                        {
+                            regValues[value.Key] = returnValue is byte[] ? new JValue(returnValue) : (JToken)new JArray(returnValue);
+                        }
+                        // A missing key (null) or value name (the JSON default) keeps the value given.
+                        else if(returnValue != null && !(returnValue is JToken))
                         {
                             regValues[value.Key] = Registry.GetValue(path, value.Key, returnValue).ToString();
                         }
